@@ -1,0 +1,13 @@
+using System.Windows;
+
+namespace FileManageSystem
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    class clsGlobal
+    {
+
+
+    }
+}
