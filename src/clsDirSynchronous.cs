@@ -21,14 +21,14 @@ namespace FileManageSystem
             {
                 throw new Exception("次目录地址不存在");
             }
-            // Trailing backslashes are stripped so the prefix lengths used in the Substring calls
+            // Trailing separators are stripped so the prefix lengths used in the Substring calls
             // below match. A drive root like "C:\" becomes "C:".
-            while (strHomeDirAddress.Substring(strHomeDirAddress.Length - 1) == "\\")
+            while (strHomeDirAddress.Substring(strHomeDirAddress.Length - 1) == Path.DirectorySeparatorChar.ToString())
             {
                 //去除多余的"\\"
                 strHomeDirAddress = strHomeDirAddress.Substring(0, strHomeDirAddress.Length - 1);
             }
-            while (strSubDirAddress.Substring(strSubDirAddress.Length - 1) == "\\")
+            while (strSubDirAddress.Substring(strSubDirAddress.Length - 1) == Path.DirectorySeparatorChar.ToString())
             {
                 //去除多余的"\\"
                 strSubDirAddress = strSubDirAddress.Substring(0, strSubDirAddress.Length - 1);
@@ -127,7 +127,7 @@ namespace FileManageSystem
 
                         //将进行了改动的文件生成列表
                         DataRow myDataRow = myDataTable.NewRow();
-                        myDataRow["clNum"] = arrHomeFilesAddressList[i].Substring(arrHomeFilesAddressList[i].LastIndexOf("\\")+1);
+                        myDataRow["clNum"] = arrHomeFilesAddressList[i].Substring(arrHomeFilesAddressList[i].LastIndexOf(Path.DirectorySeparatorChar)+1);
                         myDataRow["clDefferent"] = "新增";
                         myDataRow["clHomeFileAddress"] = arrHomeFilesAddressList[i];
                         myDataRow["clSubFileAddress"] = strSubFileAddress;
@@ -143,7 +143,7 @@ namespace FileManageSystem
                             File.Copy(arrHomeFilesAddressList[i], strSubFileAddress, true);
                             //将进行了改动的文件生成列表
                             DataRow myDataRow = myDataTable.NewRow();
-                            myDataRow["clNum"] = arrHomeFilesAddressList[i].Substring(arrHomeFilesAddressList[i].LastIndexOf("\\") + 1);
+                            myDataRow["clNum"] = arrHomeFilesAddressList[i].Substring(arrHomeFilesAddressList[i].LastIndexOf(Path.DirectorySeparatorChar) + 1);
                             myDataRow["clDefferent"] = "更新";
                             myDataRow["clHomeFileAddress"] = arrHomeFilesAddressList[i];
                             myDataRow["clSubFileAddress"] = strSubFileAddress;
@@ -168,7 +168,7 @@ namespace FileManageSystem
                         //删除目录文件
                         File.Delete(arrSubFilesAddressList[i]);
                         DataRow myDataRow = myDataTable.NewRow();
-                        myDataRow["clNum"] = arrSubFilesAddressList[i].Substring(arrSubFilesAddressList[i].LastIndexOf("\\") + 1);
+                        myDataRow["clNum"] = arrSubFilesAddressList[i].Substring(arrSubFilesAddressList[i].LastIndexOf(Path.DirectorySeparatorChar) + 1);
                         myDataRow["clDefferent"] = "删除";
                         myDataRow["clHomeFileAddress"] = "";
                         myDataRow["clSubFileAddress"] = arrSubFilesAddressList[i];
@@ -209,7 +209,7 @@ namespace FileManageSystem
 
                         //将进行了改动的文件夹生成列表
                         DataRow myDataRow = myDataTable.NewRow();
-                        myDataRow["clNum"] = arrHomeFilesAddressList[i].Substring(arrHomeFilesAddressList[i].LastIndexOf("\\") + 1);
+                        myDataRow["clNum"] = arrHomeFilesAddressList[i].Substring(arrHomeFilesAddressList[i].LastIndexOf(Path.DirectorySeparatorChar) + 1);
                         myDataRow["clDefferent"] = "新增";
                         myDataRow["clHomeFileAddress"] = arrHomeFilesAddressList[i];
                         myDataRow["clSubFileAddress"] = strSubFileAddress;
@@ -245,7 +245,7 @@ namespace FileManageSystem
                         //删除目录文件夹
                         Directory.Delete(arrSubFilesAddressList[i], true);
                         DataRow myDataRow = myDataTable.NewRow();
-                        myDataRow["clNum"] = arrSubFilesAddressList[i].Substring(arrSubFilesAddressList[i].LastIndexOf("\\") + 1);
+                        myDataRow["clNum"] = arrSubFilesAddressList[i].Substring(arrSubFilesAddressList[i].LastIndexOf(Path.DirectorySeparatorChar) + 1);
                         myDataRow["clDefferent"] = "删除";
                         myDataRow["clHomeFileAddress"] = "";
                         myDataRow["clSubFileAddress"] = arrSubFilesAddressList[i];

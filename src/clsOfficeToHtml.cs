@@ -31,7 +31,7 @@ namespace FileManageSystem
             for (int i = 0; i <= arrNumList.Length - 1; i++)
             {
                 //获取到的是全路径，需要换成文件名
-                arrNumList[i] = arrNumList[i].Substring(arrNumList[i].LastIndexOf("\\") + 1);
+                arrNumList[i] = arrNumList[i].Substring(arrNumList[i].LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 //替换为存储的html路径
                 arrSaveFilesAddressList[i] = arrOpenFilesAddressList[i].Substring(0, arrOpenFilesAddressList[i].LastIndexOf(".")) + ".html";
             }
@@ -58,7 +58,7 @@ namespace FileManageSystem
             for (int i = 0; i <= arrNumList.Length - 1; i++)
             {
                 //获取到的是全路径，需要换成文件名
-                arrNumList[i] = arrNumList[i].Substring(arrNumList[i].LastIndexOf("\\") + 1);
+                arrNumList[i] = arrNumList[i].Substring(arrNumList[i].LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 //替换为存储的html路径
                 arrSaveFilesAddressList[i] = arrOpenFilesAddressList[i].Substring(0, arrOpenFilesAddressList[i].LastIndexOf(".")) + ".html";
             }

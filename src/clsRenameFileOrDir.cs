@@ -28,10 +28,10 @@ namespace FileManageSystem
             string[] arrNumList = (string[])arrFilesAddressList.Clone();
             for (int i = 0; i <= arrNumList.Length - 1; i++)
             {
-                // Keeps only the text after the last backslash. For "C:\a\b\x.txt" the index is 4,
-                // so this yields "x.txt". The extension is part of the name and can be replaced
+                // Keeps only the text after the last separator. For "C:\a\b\x.txt" on Windows
+                // this yields "x.txt". The extension is part of the name and can be replaced
                 // too.
-                arrNumList[i] = arrNumList[i].Substring(arrNumList[i].LastIndexOf("\\") + 1);
+                arrNumList[i] = arrNumList[i].Substring(arrNumList[i].LastIndexOf(Path.DirectorySeparatorChar) + 1);
             }
 
             DataSet dsReturn = renameFile(arrNumList, arrFilesAddressList, objSet);
@@ -56,7 +56,7 @@ namespace FileManageSystem
             string[] arrNumList = (string[])arrFilesAddressList.Clone();
             for (int i = 0; i <= arrNumList.Length - 1; i++)
             {
-                arrNumList[i] = arrNumList[i].Substring(arrNumList[i].LastIndexOf("\\") + 1);
+                arrNumList[i] = arrNumList[i].Substring(arrNumList[i].LastIndexOf(Path.DirectorySeparatorChar) + 1);
             }
 
             DataSet dsReturn = renameDir(arrNumList, arrFilesAddressList, objSet);
@@ -118,8 +118,8 @@ namespace FileManageSystem
                         strNumNew = strNumNew.Replace(strPoint, strScore);
                     }
                     // Only the name changes. The new path keeps the original folder, up to and
-                    // including its last backslash.
-                    string strNewAddress = arrFilesAddressList[i].Substring(0, arrFilesAddressList[i].LastIndexOf("\\") + 1) + strNumNew;
+                    // including its last separator.
+                    string strNewAddress = arrFilesAddressList[i].Substring(0, arrFilesAddressList[i].LastIndexOf(Path.DirectorySeparatorChar) + 1) + strNumNew;
                     DataRow myDataRow = myDataTable.NewRow();
                     myDataRow["clNum"] = arrNumList[i];
                     // An existing target is never overwritten. The row is still added, with a
@@ -192,7 +192,7 @@ namespace FileManageSystem
                         string strScore = row["clSetScore"].ToString();
                         strNumNew = strNumNew.Replace(strPoint, strScore);
                     }
-                    string strNewAddress = arrFilesAddressList[i].Substring(0, arrFilesAddressList[i].LastIndexOf("\\") + 1) + strNumNew;
+                    string strNewAddress = arrFilesAddressList[i].Substring(0, arrFilesAddressList[i].LastIndexOf(Path.DirectorySeparatorChar) + 1) + strNumNew;
                     DataRow myDataRow = myDataTable.NewRow();
                     myDataRow["clNum"] = arrNumList[i];
                     if (Directory.Exists(strNewAddress))
