@@ -114,7 +114,7 @@ namespace FileManageSystem
                         string strPoint = row["clSetPoint"].ToString();
                         string strScore = row["clSetScore"].ToString();
                         // Replacements apply in row order, each on the previous result. With rows
-                        // ("a"→"b") and ("b"→"c"), "a.txt" becomes "c.txt".
+                        // ("a"→"b") and ("b"→"c"), "ab.txt" becomes "cc.txt".
                         strNumNew = strNumNew.Replace(strPoint, strScore);
                     }
                     // Only the name changes. The new path keeps the original folder, up to and
