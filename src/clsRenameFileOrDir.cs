@@ -48,9 +48,8 @@ namespace FileManageSystem
             {
                 throw new Exception("试题所在的主目录地址不存在");
             }
-            // The list is parent-first. Once a parent is renamed, the old child paths no longer
-            // exist, so the Directory.Exists check in renameDir silently skips those children in
-            // this pass.
+            // The list is parent-first. Once a parent is renamed, renameDir moves the stored paths
+            // of its children under the new name, so they are renamed too.
             string[] arrFilesAddressList = Directory.GetDirectories(objSet.DirAddress, "*", SearchOption.AllDirectories);
             //获取到的是全路径，需要换成文件名
             string[] arrNumList = (string[])arrFilesAddressList.Clone();
@@ -204,6 +203,14 @@ namespace FileManageSystem
                         // A mid-loop failure leaves earlier folders renamed and later ones
                         // untouched, and no report is returned.
                         Directory.Move(arrFilesAddressList[i], strNewAddress);
+                        // The folders below the renamed one now stand under its new name.
+                        for (int j = i + 1; j <= arrFilesAddressList.Length - 1; j++)
+                        {
+                            if (arrFilesAddressList[j].StartsWith(arrFilesAddressList[i] + Path.DirectorySeparatorChar))
+                            {
+                                arrFilesAddressList[j] = strNewAddress + arrFilesAddressList[j].Substring(arrFilesAddressList[i].Length);
+                            }
+                        }
                         myDataRow["clNewNum"] = strNumNew;
                     }
 

@@ -34,18 +34,19 @@ public class clsRenameFileOrDirTests
     }
 
     [Fact]
-    public void FindRenameDir_RenamesFolderIntoSummary()
+    public void FindRenameDir_RenamesFolderAndTheFolderInsideIt()
     {
         string strDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
-        Directory.CreateDirectory(Path.Combine(strDir, "oldA"));
+        Directory.CreateDirectory(Path.Combine(strDir, "oldA", "subA"));
         clsSetRenameFileOrDir objSet = new clsSetRenameFileOrDir();
         objSet.DirAddress = strDir;
         objSet.newRow("A", "B");
 
-        DataRow rowDir = new clsRenameFileOrDir().findRenameDir(objSet).Tables["Summary"].Rows[0];
+        DataTable dtSummary = new clsRenameFileOrDir().findRenameDir(objSet).Tables["Summary"];
 
-        Assert.Equal(new object[] { "oldA", "oldB", Path.Combine(strDir, "oldB") }, rowDir.ItemArray);
-        Assert.True(Directory.Exists(Path.Combine(strDir, "oldB")));
+        Assert.Equal(new object[] { "oldA", "oldB", Path.Combine(strDir, "oldB") }, dtSummary.Rows[0].ItemArray);
+        Assert.Equal(new object[] { "subA", "subB", Path.Combine(strDir, "oldB", "subB") }, dtSummary.Rows[1].ItemArray);
+        Assert.True(Directory.Exists(Path.Combine(strDir, "oldB", "subB")));
         Directory.Delete(strDir, true);
     }
 }
