@@ -135,31 +135,36 @@ namespace FileManageSystem
             // Word is created through its COM class id with late binding, so no compile-time
             // reference to the Word object model is needed for these calls.
             Type wordType = Type.GetTypeFromCLSID(new Guid("000209FF-0000-0000-C000-000000000046"));
-            // This starts a new Word instance for every document and closes it below. Any
-            // exception before Quit leaves that instance running.
+            // This starts a new Word instance for every document and quits it below, also when
+            // the document fails to open or save.
             object obj = Activator.CreateInstance(wordType);
             Type objType = obj.GetType();
 
-            object docs = objType.InvokeMember("Documents", System.Reflection.BindingFlags.GetProperty, null, obj, null);
-            Type docsType = docs.GetType();
+            try
+            {
+                object docs = objType.InvokeMember("Documents", System.Reflection.BindingFlags.GetProperty, null, obj, null);
+                Type docsType = docs.GetType();
 
-            object docOpenPara = strFile;
-            //打开文档  
-            object doc = docsType.InvokeMember("Open", System.Reflection.BindingFlags.InvokeMethod, null, docs, new object[]{   
-                            docOpenPara,true,true});
+                object docOpenPara = strFile;
+                //打开文档  
+                object doc = docsType.InvokeMember("Open", System.Reflection.BindingFlags.InvokeMethod, null, docs, new object[]{   
+                                docOpenPara,true,true});
 
-            Type docType = doc.GetType();
+                Type docType = doc.GetType();
 
-            object docSavePara = strSaveFile;
-            //将doc文档另存为html文件  
-            docType.InvokeMember("SaveAs", System.Reflection.BindingFlags.InvokeMethod, null, doc, new object[]{
-                            docSavePara,Microsoft.Office.Interop.Word.WdSaveFormat.wdFormatFilteredHTML});
+                object docSavePara = strSaveFile;
+                //将doc文档另存为html文件  
+                docType.InvokeMember("SaveAs", System.Reflection.BindingFlags.InvokeMethod, null, doc, new object[]{
+                                docSavePara,Microsoft.Office.Interop.Word.WdSaveFormat.wdFormatFilteredHTML});
 
-            //关闭当前打开的doc文档  
-            docType.InvokeMember("Close", System.Reflection.BindingFlags.InvokeMethod, null, doc, new object[3]);
-
-            //退出Word  
-            objType.InvokeMember("Quit", System.Reflection.BindingFlags.InvokeMethod, null, obj, null);
+                //关闭当前打开的doc文档  
+                docType.InvokeMember("Close", System.Reflection.BindingFlags.InvokeMethod, null, doc, new object[3]);
+            }
+            finally
+            {
+                //退出Word  
+                objType.InvokeMember("Quit", System.Reflection.BindingFlags.InvokeMethod, null, obj, null);
+            }
             // This runs after Word has quit, so the HTML file is no longer held open.
             TransHTMLEncoding(strSaveFile);
             return true;
@@ -197,11 +202,17 @@ namespace FileManageSystem
             //子文件
             Microsoft.Office.Interop.PowerPoint.Presentation wb = null;
             app = new Microsoft.Office.Interop.PowerPoint.Application();
-            // Opens read-only, with no untitled copy and no visible window.
-            wb = app.Presentations.Open(strFile, Microsoft.Office.Core.MsoTriState.msoTrue, Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoFalse);
-            wb.SaveAs(strSaveFile, Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType.ppSaveAsHTML, Microsoft.Office.Core.MsoTriState.msoFalse);
-            wb.Close();
-            app.Quit();
+            try
+            {
+                // Opens read-only, with no untitled copy and no visible window.
+                wb = app.Presentations.Open(strFile, Microsoft.Office.Core.MsoTriState.msoTrue, Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoFalse);
+                wb.SaveAs(strSaveFile, Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType.ppSaveAsHTML, Microsoft.Office.Core.MsoTriState.msoFalse);
+                wb.Close();
+            }
+            finally
+            {
+                app.Quit();
+            }
             return true;
         }
 
@@ -224,48 +235,54 @@ namespace FileManageSystem
             Microsoft.Office.Interop.Excel.Workbook xWorkBook = null;
             Microsoft.Office.Interop.Excel.Worksheet xWorkSheet = null;
 
-            xWorkBook = objApp.Workbooks.Open(strFile
-                                                , Type.Missing
-                                                , Type.Missing
-                                                , Type.Missing
-                                                , Type.Missing
-                                                , Type.Missing
-                                                , Type.Missing
-                                                , Type.Missing
-                                                , Type.Missing
-                                                , Type.Missing
-                                                , Type.Missing
-                                                , Type.Missing
-                                                , Type.Missing
-                                                , Type.Missing
-                                                , Type.Missing);
+            try
+            {
+                xWorkBook = objApp.Workbooks.Open(strFile
+                                                    , Type.Missing
+                                                    , Type.Missing
+                                                    , Type.Missing
+                                                    , Type.Missing
+                                                    , Type.Missing
+                                                    , Type.Missing
+                                                    , Type.Missing
+                                                    , Type.Missing
+                                                    , Type.Missing
+                                                    , Type.Missing
+                                                    , Type.Missing
+                                                    , Type.Missing
+                                                    , Type.Missing
+                                                    , Type.Missing);
 
 
 
-            // The worksheet is kept only so it can be released below. SaveAs exports the whole
-            // workbook.
-            xWorkSheet = (Microsoft.Office.Interop.Excel.Worksheet)xWorkBook.Worksheets[1];
+                // The worksheet is kept only so it can be released below. SaveAs exports the whole
+                // workbook.
+                xWorkSheet = (Microsoft.Office.Interop.Excel.Worksheet)xWorkBook.Worksheets[1];
 
 
-            object format = Microsoft.Office.Interop.Excel.XlFileFormat.xlHtml;
-            xWorkBook.SaveAs(strSaveFile
-                                , format
-                                , Type.Missing
-                                , Type.Missing
-                                , Type.Missing
-                                , Type.Missing
-                                , Microsoft.Office.Interop.Excel.XlSaveAsAccessMode.xlNoChange
-                                , Type.Missing
-                                , Type.Missing
-                                , Type.Missing
-                                , Type.Missing
-                                , Type.Missing);
+                object format = Microsoft.Office.Interop.Excel.XlFileFormat.xlHtml;
+                xWorkBook.SaveAs(strSaveFile
+                                    , format
+                                    , Type.Missing
+                                    , Type.Missing
+                                    , Type.Missing
+                                    , Type.Missing
+                                    , Microsoft.Office.Interop.Excel.XlSaveAsAccessMode.xlNoChange
+                                    , Type.Missing
+                                    , Type.Missing
+                                    , Type.Missing
+                                    , Type.Missing
+                                    , Type.Missing);
 
 
-            object doNotSaveChanges = false;
-            // Closes without saving, so the source .xls is never modified.
-            xWorkBook.Close(doNotSaveChanges, Type.Missing, Type.Missing);
-            objApp.Quit();
+                object doNotSaveChanges = false;
+                // Closes without saving, so the source .xls is never modified.
+                xWorkBook.Close(doNotSaveChanges, Type.Missing, Type.Missing);
+            }
+            finally
+            {
+                objApp.Quit();
+            }
 
             // Release order goes sheet, then workbook, then Workbooks collection, then
             // application, with GC.Collect after each step so that runtime-callable wrappers drop
@@ -292,14 +309,12 @@ namespace FileManageSystem
             foreach (Process excelProcess in arrExcelProcess)
             {
                 DateTime dtNow = DateTime.Now;
-                // This compares only the seconds field (0–59) of the two times, not the full
-                // timestamps. For example, a process started at :58 and checked at :02 gives -56
-                // and is skipped. Any matching EXCEL process is killed, including one the user
-                // started.
-                if (dtNow.Second - excelProcess.StartTime.Second > 0)
+                // Full timestamps are compared, so an EXCEL process is killed only when it started
+                // in the last 5 seconds, not one the user started before.
+                if ((dtNow - excelProcess.StartTime).TotalSeconds > 0)
                 {
                     dtNow = DateTime.Now;
-                    if (dtNow.Second - excelProcess.StartTime.Second<5)
+                    if ((dtNow - excelProcess.StartTime).TotalSeconds<5)
                     {
                         excelProcess.Kill();
                     }
