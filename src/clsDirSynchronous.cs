@@ -22,7 +22,8 @@ namespace FileManageSystem
                 throw new Exception("次目录地址不存在");
             }
             // Trailing separators are stripped so the prefix lengths used in the Substring calls
-            // below match. A drive root like "C:\" becomes "C:".
+            // below match. A drive root like "C:\" becomes "C:", so the listings below add the
+            // separator back to list the root and not the drive's current folder.
             while (strHomeDirAddress.Substring(strHomeDirAddress.Length - 1) == Path.DirectorySeparatorChar.ToString())
             {
                 //去除多余的"\\"
@@ -34,17 +35,17 @@ namespace FileManageSystem
                 strSubDirAddress = strSubDirAddress.Substring(0, strSubDirAddress.Length - 1);
             }
             //文件同步
-            string[] arrHomeFilesAddressList = Directory.GetFiles(strHomeDirAddress, "*", SearchOption.AllDirectories);
-            string[] arrSubFilesAddressList = Directory.GetFiles(strSubDirAddress, "*", SearchOption.AllDirectories);
+            string[] arrHomeFilesAddressList = Directory.GetFiles(strHomeDirAddress + Path.DirectorySeparatorChar, "*", SearchOption.AllDirectories);
+            string[] arrSubFilesAddressList = Directory.GetFiles(strSubDirAddress + Path.DirectorySeparatorChar, "*", SearchOption.AllDirectories);
             // Files are handled before folders. Copying a file creates its folders as needed, so
             // the folder pass then only adds empty ones.
             DataTable dtFilesSummary = searchDefferentFileAndCopy(strHomeDirAddress, strSubDirAddress, arrHomeFilesAddressList, arrSubFilesAddressList, isUpdate);
 
             //目录同步
-            string[] arrHomeDirAddressList = Directory.GetDirectories(strHomeDirAddress, "*", SearchOption.AllDirectories);
+            string[] arrHomeDirAddressList = Directory.GetDirectories(strHomeDirAddress + Path.DirectorySeparatorChar, "*", SearchOption.AllDirectories);
             // This listing is taken after the file pass, so it already includes folders that file
             // copies created, and those are not reported again as added.
-            string[] arrSubDirAddressList = Directory.GetDirectories(strSubDirAddress, "*", SearchOption.AllDirectories);
+            string[] arrSubDirAddressList = Directory.GetDirectories(strSubDirAddress + Path.DirectorySeparatorChar, "*", SearchOption.AllDirectories);
             DataTable dtDirAddSummary = searchDefferentDirAndCopy(strHomeDirAddress, strSubDirAddress, arrHomeDirAddressList, arrSubDirAddressList);
             // Deleting sub-only folders runs last and removes whatever they contain. Files in them
             // were already deleted and reported by the file pass.
