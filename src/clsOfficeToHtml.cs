@@ -229,8 +229,8 @@ namespace FileManageSystem
                 throw new Exception("文件路径错误！");
             }
             // Excel is created through its COM class id and cast to the interop interface.
-            Type wordType = Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046"));
-            Microsoft.Office.Interop.Excel.Application objApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(wordType);
+            Type excelType = Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046"));
+            Microsoft.Office.Interop.Excel.Application objApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(excelType);
 
             Microsoft.Office.Interop.Excel.Workbook xWorkBook = null;
             Microsoft.Office.Interop.Excel.Worksheet xWorkSheet = null;
