@@ -200,14 +200,14 @@ namespace FileManageSystem
             //父文件关联
             Microsoft.Office.Interop.PowerPoint.Application app = null;
             //子文件
-            Microsoft.Office.Interop.PowerPoint.Presentation wb = null;
+            Microsoft.Office.Interop.PowerPoint.Presentation presentation = null;
             app = new Microsoft.Office.Interop.PowerPoint.Application();
             try
             {
                 // Opens read-only, with no untitled copy and no visible window.
-                wb = app.Presentations.Open(strFile, Microsoft.Office.Core.MsoTriState.msoTrue, Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoFalse);
-                wb.SaveAs(strSaveFile, Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType.ppSaveAsHTML, Microsoft.Office.Core.MsoTriState.msoFalse);
-                wb.Close();
+                presentation = app.Presentations.Open(strFile, Microsoft.Office.Core.MsoTriState.msoTrue, Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoFalse);
+                presentation.SaveAs(strSaveFile, Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType.ppSaveAsHTML, Microsoft.Office.Core.MsoTriState.msoFalse);
+                presentation.Close();
             }
             finally
             {
